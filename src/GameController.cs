@@ -114,6 +114,7 @@ public class GameController : MonoBehaviour
                     dayDuration += val;
 
                 isGameInProgress = true;
+                StartCoroutine(UpdateSchedule());
 
                 // The opening cut-scene pauses the game, and HideCutScene resumes it when the
                 // screen closes.
@@ -173,6 +174,7 @@ public class GameController : MonoBehaviour
 				yield return new WaitForSeconds(dayScheduleDurations[(int)daySchedule]);
 				SetSchedule((DaySchedule)((int)daySchedule + 1));
 			}
+			DayEnd();
 		}        
     }
 

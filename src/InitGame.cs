@@ -22,6 +22,7 @@ public class InitGame : MonoBehaviour
             Account.OnVolumeChanged += OnVolumeChanged;
             Account.OnFpsLockChanged+= OnFpsLockChanged;
             OnVolumeChanged(Account.Volume);
+            IAPAndroid.Instance();
         }
 
         SoundController.Instance.audioMixer.SetFloat("CutOffFreq", 2000);
