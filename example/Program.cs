@@ -7,12 +7,7 @@ using UnityEngine.UI;
 Engine.SceneBuilder = Scenes.Build;
 Application.LoadLevelAsync(0);
 Scenes.Run(1);
-Console.WriteLine("== Menu (scene " + Application.loadedLevel + "), level to continue: " + GameController.LevelToContinue);
-
-Console.WriteLine("== Continue");
-GameController.LevelIndex = GameController.LevelToContinue;
-GameController.LoadLevel(GameController.LevelIndex);
-Scenes.Run(1);
+Continue("");
 GameController game = GameController.Instance();
 Console.WriteLine("== Level " + GameController.LevelIndex + ": \"" + game.conditionsController.goalInfo + "\", a day of "
                   + game.dayDuration + " s, paused for the cut-scene: " + (Time.timeScale == 0));
@@ -30,12 +25,7 @@ Scenes.Run(4);
 Console.WriteLine("== Level passed: " + Account.LevelsPassed + " passed, " + Account.Coins + " coins");
 Scenes.CloseCutScene();
 Scenes.Run(1);
-Console.WriteLine("== Menu (scene " + Application.loadedLevel + "), level to continue: " + GameController.LevelToContinue);
-
-Console.WriteLine("== Continue, then let the day run out");
-GameController.LevelIndex = GameController.LevelToContinue;
-GameController.LoadLevel(GameController.LevelIndex);
-Scenes.Run(1);
+Continue(", then let the day run out");
 Scenes.CloseCutScene();
 Scenes.Run(GameController.Instance().dayDuration + 4);
 Console.WriteLine("== \"" + GameObject.FindWithTag("DialogLabel").GetComponent<Text>().text + "\", game-over screen shown: "
@@ -44,3 +34,13 @@ Console.WriteLine("== \"" + GameObject.FindWithTag("DialogLabel").GetComponent<T
 Console.WriteLine("== Buy a coin pack");
 IAPAndroid.BuyIAP("coins_1");
 Console.WriteLine("== Coins: " + Account.Coins);
+
+// The menu's Continue button.
+static void Continue(string plan)
+{
+    Console.WriteLine("== Menu (scene " + Application.loadedLevel + "), level to continue: " + GameController.LevelToContinue);
+    Console.WriteLine("== Continue" + plan);
+    GameController.LevelIndex = GameController.LevelToContinue;
+    GameController.LoadLevel(GameController.LevelIndex);
+    Scenes.Run(1);
+}

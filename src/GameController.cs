@@ -167,8 +167,8 @@ public class GameController : MonoBehaviour
 		{
 			SetSchedule(DaySchedule.beforeLessons);
 
-			// Waits the duration listed for each phase, then moves to the next, stopping at
-			// dayEnd; dayScheduleDurations needs one entry per phase before dayEnd.
+			// Waits the duration listed for each phase, then moves to the next; reaching dayEnd
+			// ends the day. dayScheduleDurations needs one entry per phase before dayEnd.
 			while ((int)daySchedule < (int)DaySchedule.dayEnd)
 			{
 				yield return new WaitForSeconds(dayScheduleDurations[(int)daySchedule]);
