@@ -217,17 +217,9 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x, y, z);
-        }
     }
 
-    public struct Quaternion
-    {
-        public float x, y, z, w;
-    }
+    public struct Quaternion { }
 
     public class Collider : Component { }
 

@@ -72,7 +72,7 @@ public class GameTests
         int ads = Advertisement.shown;
         GameController game = Play(1, false);
 
-        Assert.Equal("(2, 0, 5)", GameObject.FindWithTag("Player").transform.position.ToString());
+        Assert.Equal(new Vector3(2, 0, 5), GameObject.FindWithTag("Player").transform.position);
         Assert.Single(GameObject.FindGameObjectsWithTag("Target"));
         Assert.Single(GameObject.FindGameObjectsWithTag("Teacher"));
         Assert.Equal("Get rid of the class president before the day ends.", game.conditionsController.goalInfo);
