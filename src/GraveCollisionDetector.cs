@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,12 +8,14 @@ public class GraveCollisionDetector : MonoBehaviour
 {
     public int BodyCount { get; set; }
 
+    private readonly HashSet<Collider> bodies = new HashSet<Collider>();
+
     void OnTriggerEnter(Collider other)
     {
         if (other.tag == "NPC" || other.tag == "Target" || other.tag == "Teacher")
         {
             // Only dead bodies count; every tagged collider must have an NpcController.
-            if (!other.GetComponent<NpcController>().IsAlive)
+            if (!other.GetComponent<NpcController>().IsAlive && bodies.Add(other))
             {
                 BodyCount++;
                 GameController.Instance().UpdateNotHiddenBodyCount();
@@ -24,9 +27,9 @@ public class GraveCollisionDetector : MonoBehaviour
     {
         if (other.tag == "NPC" || other.tag == "Target" || other.tag == "Teacher")
         {
-            if (!other.GetComponent<NpcController>().IsAlive)
+            if (bodies.Remove(other))
             {
-                // Exit lowers the count only if the body is still dead, keeping it paired with
+                // Exit lowers the count only for a body that enter counted, keeping it paired with
                 // enter.
                 BodyCount--;
                 GameController.Instance().UpdateNotHiddenBodyCount();

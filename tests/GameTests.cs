@@ -244,6 +244,10 @@ public class GameTests
         Assert.Equal(1, game.HiddenBodies);
         detector.SendMessage("OnTriggerExit", teacher);
         Assert.Equal(0, game.HiddenBodies);
+        // The student walked in alive, so carrying its body out lowers nothing.
+        student.GetComponent<NpcController>().Die();
+        detector.SendMessage("OnTriggerExit", student);
+        Assert.Equal(0, game.HiddenBodies);
     }
 
     [Fact]
