@@ -169,10 +169,10 @@ public class GameController : MonoBehaviour
 
 			// Waits the duration listed for each phase, then moves to the next; reaching dayEnd
 			// ends the day. dayScheduleDurations needs one entry per phase before dayEnd.
-			while ((int)daySchedule < (int)DaySchedule.dayEnd)
+			while (daySchedule < DaySchedule.dayEnd)
 			{
 				yield return new WaitForSeconds(dayScheduleDurations[(int)daySchedule]);
-				SetSchedule((DaySchedule)((int)daySchedule + 1));
+				SetSchedule(daySchedule + 1);
 			}
 			DayEnd();
 		}        
@@ -340,8 +340,7 @@ public class GameController : MonoBehaviour
 
         StringReader reader = new StringReader(asset.text);
         XmlSerializer serializer = new XmlSerializer(typeof(LevelMeta));
-        object obj = serializer.Deserialize(reader);
-        levelMeta = (LevelMeta)obj;
+        levelMeta = (LevelMeta)serializer.Deserialize(reader);
 
         foreach (NpcMeta meta in levelMeta.npcs)
         {
