@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Hashtable = System.Collections.Hashtable;
 
 public static class I18n {
 	static private Dictionary<string, string> defaultTextDict;
